@@ -402,8 +402,8 @@ namespace Raldatia.DataWork.Base
 					// values the fields start with, so -1 means "not set" throughout this class.
 					_BiaoShi=Convert.IsDBNull(objdr["BiaoShi"]) ? -1 : Convert.ToInt64(objdr["BiaoShi"]);
 					_JieDianBiaoShi=Convert.IsDBNull(objdr["JieDianBiaoShi"]) ? -1 : Convert.ToInt64(objdr["JieDianBiaoShi"]);
-					_MingCheng=Convert.IsDBNull(objdr["YiJiDanWeiBiaoShi"]) ? "" : objdr["MingCheng"].ToString();
-					_MingChengBiaoTi=Convert.IsDBNull(objdr["YiJiDanWeiBiaoShi"]) ? "" : objdr["MingChengBiaoTi"].ToString();
+					_MingCheng=Convert.IsDBNull(objdr["MingCheng"]) ? "" : objdr["MingCheng"].ToString();
+					_MingChengBiaoTi=Convert.IsDBNull(objdr["MingChengBiaoTi"]) ? "" : objdr["MingChengBiaoTi"].ToString();
 					_JieDianJiBie=Convert.IsDBNull(objdr["JieDianJiBie"]) ? -1 : Convert.ToInt64(objdr["JieDianJiBie"]);
 					_YeWuRenYuan=Convert.IsDBNull(objdr["YeWuRenYuan"]) ? -1 : Convert.ToInt64(objdr["YeWuRenYuan"]);
 					_LiuJiDanWeiBiaoShi=Convert.IsDBNull(objdr["LiuJiDanWeiBiaoShi"]) ? -1 : Convert.ToInt64(objdr["LiuJiDanWeiBiaoShi"]);
