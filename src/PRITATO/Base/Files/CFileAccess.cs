@@ -33,8 +33,8 @@ namespace PRITATO.Base.Files
                     return ls_return;
                 }
 
-                //如文件不存在则创建文件，如果文件存在则打开文件
-                FileStream fs = new FileStream(as_filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                //如文件不存在则创建文件，如果文件存在则覆盖文件
+                FileStream fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter wrt = new BinaryWriter(fs, System.Text.Encoding.Unicode);
 
                 wrt.BaseStream.Write(tmpData, 0, tmpData.Length);
@@ -88,8 +88,8 @@ namespace PRITATO.Base.Files
                 }
                 path += "\\" + as_filename;
 
-                //如文件不存在则创建文件，如果文件存在则打开文件
-                FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                //如文件不存在则创建文件，如果文件存在则覆盖文件
+                FileStream fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter wrt = new BinaryWriter(fs, System.Text.Encoding.Default);
 
                 byte[] bytes = System.Text.Encoding.Default.GetBytes(as_FileData);
@@ -123,8 +123,8 @@ namespace PRITATO.Base.Files
                     return ls_return;
                 }
 
-                //如文件不存在则创建文件，如果文件存在则打开文件
-                FileStream fs = new FileStream(as_filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                //如文件不存在则创建文件，如果文件存在则覆盖文件
+                FileStream fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter wrt = new BinaryWriter(fs, System.Text.Encoding.Unicode);
 
                 byte[] bytes = System.Text.Encoding.Unicode.GetBytes(as_FileData);
@@ -154,8 +154,8 @@ namespace PRITATO.Base.Files
                     return ls_return;
                 }
 
-                //如文件不存在则创建文件，如果文件存在则打开文件
-                FileStream fs = new FileStream(as_filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                //如文件不存在则创建文件，如果文件存在则覆盖文件
+                FileStream fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter wrt = new BinaryWriter(fs, System.Text.Encoding.Unicode);
 
                 byte[] bytes = System.Text.Encoding.Unicode.GetBytes(as_FileData);
@@ -194,8 +194,8 @@ namespace PRITATO.Base.Files
                     return ls_return;
                 }
 
-                //如文件不存在则创建文件，如果文件存在则打开文件
-                FileStream fs = new FileStream(as_filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                //如文件不存在则创建文件，如果文件存在则覆盖文件
+                FileStream fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter wrt = new BinaryWriter(fs, System.Text.Encoding.Unicode);
 
                 byte[] bytes = abytes_FileData;
@@ -240,8 +240,8 @@ namespace PRITATO.Base.Files
                     return ls_return;
                 }
 
-                //如文件不存在则创建文件，如果文件存在则打开文件
-                FileStream fs = new FileStream(as_filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                //如文件不存在则创建文件，如果文件存在则覆盖文件
+                FileStream fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter wrt = new BinaryWriter(fs, System.Text.Encoding.UTF8);
 
                 byte[] bytes = System.Text.Encoding.UTF8.GetBytes(as_FileData);

@@ -71,9 +71,8 @@ namespace PRITATO.Base.Log
 				{
 				}
 			}
-			// OpenWrite does not truncate or seek to the end: each call overwrites the file from
-			// the start, and old bytes past the new text stay in place.
-			using (FileStream outFile = File.OpenWrite(strLogFile))//以可写方式打开文件 
+			// Create replaces the file, so it holds only the latest debug text.
+			using (FileStream outFile = File.Open(strLogFile, FileMode.Create))//以可写方式打开文件 
 			{
 				// UTF8Encoding(true) only affects GetPreamble; GetBytes writes no BOM.
 				byte[] byteArray=new UTF8Encoding(true).GetBytes(asDebugInfo);
