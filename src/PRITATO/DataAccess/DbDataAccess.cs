@@ -82,18 +82,18 @@ namespace PRITATO.DataAccess
 
 		public DataSet ExecuteDataset(string sql, QueryParameterCollection parms)
 		{
-			DataSet ds = new DataSet();
-			DbDataAdapter adapter = factory.CreateDataAdapter();
-			adapter.SelectCommand = CreateCommand(sql, parms);
-			adapter.Fill(ds);
-			return ds;
+			return Fill(new DataSet(), DbDataAdapter.DefaultSourceTableName, sql, parms);
 		}
 
 		public DataSet ExecuteDataset(string sql, DataSet ds, string tableName)
 		{
-			if (ds == null) ds = new DataSet();
+			return Fill(ds == null ? new DataSet() : ds, tableName, sql, null);
+		}
+
+		private DataSet Fill(DataSet ds, string tableName, string sql, QueryParameterCollection parms)
+		{
 			DbDataAdapter adapter = factory.CreateDataAdapter();
-			adapter.SelectCommand = CreateCommand(sql, null);
+			adapter.SelectCommand = CreateCommand(sql, parms);
 			adapter.Fill(ds, tableName);
 			return ds;
 		}
