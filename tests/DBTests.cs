@@ -180,6 +180,17 @@ public class DBTests
 		Assert.Equal("20000", stored);
 		db.GetOnlyFieldValue("select HangBiaoShi from G_BiaoLiuShuiHao where BiaoMing = 'T_Id3'", ref stored);
 		Assert.Equal("901", stored);
+
+		// 每个字段有自己的流水号行
+		Assert.Equal(1, LiuShuiHaoManager.GetNewHangBiaoShi(Fw, "T_Id4", "CiXu"));
+		Assert.Equal(1, LiuShuiHaoManager.GetNewHangBiaoShi(Fw, "T_Id4", "HangBiaoShi"));
+		Assert.Equal(2, Count("G_BiaoLiuShuiHao where BiaoMing = 'T_Id4'"));
+
+		// 超过块大小的请求保留与请求同样多的号
+		Assert.Equal(10001, LiuShuiHaoManager.GetNewHangBiaoShi(Fw, "T_Id5", "HangBiaoShi", 10001));
+		Assert.Equal(20003, LiuShuiHaoManager.GetNewHangBiaoShi(Fw, "T_Id5", "HangBiaoShi", 10002));
+		db.GetOnlyFieldValue("select LiuShuiHao from G_BiaoLiuShuiHao where BiaoMing = 'T_Id5'", ref stored);
+		Assert.Equal("20003", stored);
 	}
 
 	[Fact]

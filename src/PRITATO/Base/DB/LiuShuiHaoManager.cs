@@ -34,7 +34,7 @@ namespace PRITATO.Base.DB
 				// TABLOCKX holds an exclusive table lock until commit, so two processes cannot
 				// read the same counter value and reserve overlapping blocks.
 				selectSql=string.Format("select LiuShuiHao from G_BiaoLiuShuiHao with(TABLOCKX) where BiaoMing='{0}' and ZiDuanMing='" +QuoteSql(strCommValue)+ "'",QuoteSql(tableName));
-				updateSql=string.Format("update G_BiaoLiuShuiHao set LiuShuiHao=LiuShuiHao+{0} where BiaoMing='{1}' and ZiDuanMing='" + QuoteSql(strCommValue) + "'",blocksize,QuoteSql(tableName));
+				updateSql=string.Format("update G_BiaoLiuShuiHao set LiuShuiHao=LiuShuiHao+@size where BiaoMing='{0}' and ZiDuanMing='" + QuoteSql(strCommValue) + "'",QuoteSql(tableName));
 			}
 
 			private static string QuoteSql(string value)
@@ -45,9 +45,11 @@ namespace PRITATO.Base.DB
 			public int GetNewHangBiaoShi(int count)
 			{				
 				// The database is only read again when the ids left in the current block cannot
-				// satisfy this request; ids left over in the old block are dropped.
+				// satisfy this request; ids left over in the old block are dropped. A request larger
+				// than blocksize reserves a block of its own size.
 				if(validationCount<count)
 				{	
+					int size=Math.Max(this.blocksize,count);
 					IDataAccess dataAccess=null;
 					DatabaseProperty property=null;
 					bool dbTranBody=false;
@@ -72,17 +74,18 @@ namespace PRITATO.Base.DB
 							{
 								hangBiaoShi=Convert.ToInt32(lsh)+1;
 							}
-							// A new counter row starts at blocksize, so the first block is
-							// 1..blocksize.
-							this.LiuShuiHao=this.blocksize;
-							dataAccess.ExecuteNonQuery(string.Format("insert into G_BiaoLiuShuiHao(HangBiaoShi,BiaoMing,ZiDuanMing,LiuShuiHao)values({0},'{2}','{3}',{1})",hangBiaoShi,this.blocksize,QuoteSql(tableName),QuoteSql(this.commValue)));
+							// A new counter row starts at size, so the first block is 1..size.
+							this.LiuShuiHao=size;
+							dataAccess.ExecuteNonQuery(string.Format("insert into G_BiaoLiuShuiHao(HangBiaoShi,BiaoMing,ZiDuanMing,LiuShuiHao)values({0},'{2}','{3}',{1})",hangBiaoShi,size,QuoteSql(tableName),QuoteSql(this.commValue)));
 						}
 						else
 						{
 							// Example with blocksize 10000: a stored value of 20000 gives 30000,
 							// and this block covers 20001..30000.
-							this.LiuShuiHao = Convert.ToInt32(lsh)+this.blocksize;
-							dataAccess.ExecuteNonQuery(this.updateSql);
+							this.LiuShuiHao = Convert.ToInt32(lsh)+size;
+							QueryParameterCollection parms=new QueryParameterCollection();
+							parms.Add("@size",size);
+							dataAccess.ExecuteNonQuery(this.updateSql,parms);
 						}
 						dataAccess.CommitTransaction();
 					}
@@ -106,7 +109,7 @@ namespace PRITATO.Base.DB
 							{}
 						}
 					}
-					this.validationCount=this.blocksize;
+					this.validationCount=size;
 				}
 				// Returns the last id of the range just taken. With LiuShuiHao 30000, 10000 left
 				// and count 3, it returns 20003, and ids 20001..20003 are used.
@@ -152,10 +155,13 @@ namespace PRITATO.Base.DB
 		public static int GetNewHangBiaoShi(string instanceName, string tableName,string strCommValue,int count)
 		{
 			int hangBiaoShi;
-			// The cache key leaves out strCommValue, so the first builder made for an instance and
-			// table also serves later calls that pass a different strCommValue.
+			// Each instance, table and strCommValue has a builder of its own, as each has its own
+			// counter row; the block size is looked up by instance and table.
 			string key=(instanceName+tableName).ToLower();
-			if (!biaoShiBuilder.ContainsKey(key))
+			string builderKey=(key+"|"+strCommValue).ToLower();
+			// Checking and adding under one lock, so two threads never add at the same time.
+			lock(biaoShiBuilder.SyncRoot)
+			if (!biaoShiBuilder.ContainsKey(builderKey))
 			{
 				int blockSize = BiaoShiBlock;
 
@@ -166,17 +172,15 @@ namespace PRITATO.Base.DB
 
 				try
 				{
-					// Two threads can both miss the key; the second Add throws on the duplicate
-					// and is ignored, so both use the builder that was stored first.
-					biaoShiBuilder.Add(key,new LiuShuiHaoBuiler(instanceName,tableName,strCommValue,blockSize));
+					biaoShiBuilder.Add(builderKey,new LiuShuiHaoBuiler(instanceName,tableName,strCommValue,blockSize));
 				}
 				catch
 				{}
 			}
 			//创建或获得构建器
-			lock(biaoShiBuilder[key])
+			lock(biaoShiBuilder[builderKey])
 			{
-				hangBiaoShi=((LiuShuiHaoBuiler)biaoShiBuilder[key]).GetNewHangBiaoShi(count);
+				hangBiaoShi=((LiuShuiHaoBuiler)biaoShiBuilder[builderKey]).GetNewHangBiaoShi(count);
 			}
 			return hangBiaoShi;
 		}
