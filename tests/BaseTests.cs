@@ -166,7 +166,7 @@ public class BaseTests
 			Ip("link set tv0 up");
 			Ip("neigh add 127.0.0.9 lladdr 02:11:22:33:44:55 dev tv0 nud permanent");
 			Assert.Equal("02:11:22:33:44:55", CMACAddress.GetMACAddress("127.0.0.9"));
-			Assert.Equal("Localhost", CMACAddress.GetMACAddress("127.0.0.10"));
+			Assert.StartsWith("error:", CMACAddress.GetMACAddress("127.0.0.10"));
 		}
 		finally
 		{

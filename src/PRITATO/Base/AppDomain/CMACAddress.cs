@@ -26,10 +26,13 @@ namespace PRITATO.Base.AppDomain
 				int host=inet_addr("");
 				Int64 mac=0;
 				int len=6;
-				// Passes 0 as the source address rather than the host value computed above. The
-				// return code is not checked, so a failed lookup leaves mac at 0 and is reported
-				// as "Localhost".
+				// Passes 0 as the source address rather than the host value computed above. A
+				// failed lookup returns its error code as an "error:" message.
 				int ret=SendARP(dest, 0, ref mac, ref len );
+				if(ret!=0)
+				{
+					return "error:SendARP "+ret;
+				}
 				string macAddress=mac.ToString("X");
 				if(macAddress=="0")
 				{
