@@ -134,7 +134,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                objSecondaryDA.Close();
+                if (objSecondaryDA != null)
+                    objSecondaryDA.Close();
                 objSecondaryDA = null;
             }
 
@@ -144,7 +145,7 @@ namespace PRITATO.Base.DB
                 {
                     if (ds.Tables[0].Rows[0]["CiXu"] != System.DBNull.Value)
                     {
-                        lngMax = Convert.ToInt32(ds.Tables[0].Rows[0]["CiXu"]);
+                        lngMax = Convert.ToInt64(ds.Tables[0].Rows[0]["CiXu"]);
                         lngMax = lngMax + intStep;
                     }
                     else
@@ -217,7 +218,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                objSecondaryDA.Close();
+                if (objSecondaryDA != null)
+                    objSecondaryDA.Close();
                 objSecondaryDA = null;
             }
 
@@ -259,6 +261,7 @@ namespace PRITATO.Base.DB
             catch (Exception ex)
             {
                 _InnerSQL = ex.Message + ":" + _InnerSQL;
+                rtnvalue = ex.Message;
             }
             finally
             {
@@ -450,7 +453,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                objSecondaryDA.Close();
+                if (objSecondaryDA != null)
+                    objSecondaryDA.Close();
                 objSecondaryDA = null;
             }
 
@@ -460,7 +464,7 @@ namespace PRITATO.Base.DB
                 {
                     if (ds.Tables[0].Rows[0]["maxvalue"] != System.DBNull.Value)
                     {
-                        lngMax = Convert.ToInt32(ds.Tables[0].Rows[0]["maxvalue"]);
+                        lngMax = Convert.ToInt64(ds.Tables[0].Rows[0]["maxvalue"]);
                         lngMax = lngMax + intStep;
                     }
                     else
@@ -525,7 +529,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                objSecondaryDA.Close();
+                if (objSecondaryDA != null)
+                    objSecondaryDA.Close();
                 objSecondaryDA = null;
             }
             return ds;
@@ -558,7 +563,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                objSecondaryDA.Close();
+                if (objSecondaryDA != null)
+                    objSecondaryDA.Close();
                 objSecondaryDA = null;
             }
             return ds;
@@ -601,7 +607,8 @@ namespace PRITATO.Base.DB
                 }
                 finally
                 {
-                    objSecondaryDA.Close();
+                    if (objSecondaryDA != null)
+                        objSecondaryDA.Close();
                     objSecondaryDA = null;
                 }
             }
@@ -646,7 +653,8 @@ namespace PRITATO.Base.DB
                 }
                 finally
                 {
-                    objSecondaryDA.Close();
+                    if (objSecondaryDA != null)
+                        objSecondaryDA.Close();
                     objSecondaryDA = null;
                 }
             }
@@ -682,6 +690,8 @@ namespace PRITATO.Base.DB
 			catch (Exception ex)
 			{
 				_InnerSQL = ex.Message + ":" + _InnerSQL;
+				if (objSecondaryDA != null)
+					objSecondaryDA.Close();
 			}
 
 			return aReader;
@@ -725,7 +735,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                da.Close();
+                if (da != null)
+                    da.Close();
             }
             return ds;
         }
@@ -762,7 +773,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                da.Close();
+                if (da != null)
+                    da.Close();
             }
             return ds;
         }
@@ -799,7 +811,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                da.Close();
+                if (da != null)
+                    da.Close();
             }
             return ds;
         }
@@ -838,7 +851,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                da.Close();
+                if (da != null)
+                    da.Close();
             }
             return isSuccess;
         }
@@ -875,7 +889,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                da.Close();
+                if (da != null)
+                    da.Close();
             }
             return updateDS;
         }
@@ -927,7 +942,8 @@ namespace PRITATO.Base.DB
             }
             finally
             {
-                da.Close();
+                if (da != null)
+                    da.Close();
             }
             return ds;
         }
@@ -964,13 +980,15 @@ namespace PRITATO.Base.DB
             }
             catch (Exception ex)
             {
-                da.RollBackTransaction();
+                if (da != null)
+                    da.RollBackTransaction();
                 throw new Exception(ex.Message);
 
             }
             finally
             {
-                da.Close();
+                if (da != null)
+                    da.Close();
             }
             return isSuccess;
         }

@@ -374,6 +374,7 @@ namespace Raldatia.DataWork.Base
 		{
 			string Res="";
 			SysData s=new SysData();
+			IDataReader objdr=null;
 			try
 			{
 				string Yuan="HangBiaoShi,JiLuLeiXing,JieDianBiaoShi,BiaoShi," +
@@ -395,7 +396,7 @@ namespace Raldatia.DataWork.Base
 
 				else
 					sql=" SELECT "+Yuan+" FROM DW_JiGouFenLei WHERE (JiLuLeiXing=2 or JiLuLeiXing=3) and BiaoShi="+_BiaoShi.ToString();
-				IDataReader objdr=s.ExecuteReader(sql);
+				objdr=s.ExecuteReader(sql);
 				if(objdr!=null&&objdr.Read())
 				{
 					// A null column becomes -1 for ids and 0 for ZhuGangWeiBiaoZhi, the same
@@ -520,6 +521,7 @@ namespace Raldatia.DataWork.Base
 			catch(Exception e)
 			{
 				Res=e.Message;
+				if (objdr!=null) objdr.Dispose();
 			}
 			return Res;
 
@@ -584,8 +586,9 @@ namespace Raldatia.DataWork.Base
 					strSql+=" Where a.BiaoShi In (Select BiaoShi From DW_JiGouFenLei Where DW_JiGouFenLei.JieDianBiaoShi="+_JieDianBiaoShi.ToString()+")";
 				string strtemp="";
 				// The count is read only when the call returns an empty string. Any other return
-				// leaves HasOthers false, and that message is not passed back to the caller.
-				if (s.GetOnlyFieldValue(strSql,"Counter",ref strtemp)=="")
+				// leaves HasOthers false and is passed back to the caller.
+				Err=s.GetOnlyFieldValue(strSql,"Counter",ref strtemp);
+				if (Err=="")
 				{
 					if (Convert.ToInt32(strtemp)>1) HasOthers=true;
 				}
