@@ -23,8 +23,8 @@ namespace PRITATO.Base.Web
         private const string USERWEBSTYLE = "Cache:UserWebStyle";
 		private const string LOGINTYPE = "Cache:LoginType";
 		private const string USERMIJI = "Cache:UserMiJi";
-        private const string ModuleFuWuQiBiaoShi = "Cache:ModuleFuWuQiBiaoShi";
-        private const string ModuleRight = "Cache:ModuleRight";
+        private const string MODULEFUWUQIBIAOSHI = "Cache:ModuleFuWuQiBiaoShi";
+        private const string MODULERIGHT = "Cache:ModuleRight";
         private const string ISSYSADMIN = "Cache:IsSysAdmin";
 
 		public Page()
@@ -359,7 +359,7 @@ namespace PRITATO.Base.Web
         {
             if (YeWuKuDaiMa == "" || YeWuKuDaiMa == null)
                 YeWuKuDaiMa = "Fw_Systems";
-            Session[ModuleFuWuQiBiaoShi + ":" + YeWuKuDaiMa] = FuWuQiBiaoShi;
+            Session[MODULEFUWUQIBIAOSHI + ":" + YeWuKuDaiMa] = FuWuQiBiaoShi;
         }
         public Hashtable GetModuleRight(string YeWuKuDaiMa)
         {
@@ -368,9 +368,9 @@ namespace PRITATO.Base.Web
             if (YeWuKuDaiMa == "" || YeWuKuDaiMa == null)
                 YeWuKuDaiMa = "Fw_Systems";
 
-            if (Session[ModuleRight + ":" + YeWuKuDaiMa] != null)
+            if (Session[MODULERIGHT + ":" + YeWuKuDaiMa] != null)
             {
-                htm = (Hashtable)Session[ModuleRight + ":" + YeWuKuDaiMa];
+                htm = (Hashtable)Session[MODULERIGHT + ":" + YeWuKuDaiMa];
             }
             return htm;
         }
@@ -378,7 +378,7 @@ namespace PRITATO.Base.Web
         {
             if (YeWuKuDaiMa == "" || YeWuKuDaiMa == null)
                 YeWuKuDaiMa = "Fw_Systems";
-            Session[global::PRITATO.Base.Web.Page.ModuleRight + ":" + YeWuKuDaiMa] = ModuleRight;
+            Session[MODULERIGHT + ":" + YeWuKuDaiMa] = ModuleRight;
         }
         #endregion
 
