@@ -12,7 +12,7 @@ namespace PRITATO.Base.DB
 		/// Hands out row ids from blocks reserved in G_BiaoLiuShuiHao, so the database is only hit
 		/// once per blocksize ids.
 		/// </summary>
-		private class LiuShuiHaoBuiler
+		private class LiuShuiHaoBuilder
 		{
 			private string instanceName;
 			private string tableName;
@@ -24,7 +24,7 @@ namespace PRITATO.Base.DB
 			private string selectSql;
 			private string updateSql;
 
-			public LiuShuiHaoBuiler(string instanceName,string tableName,string strCommValue,int blocksize)
+			public LiuShuiHaoBuilder(string instanceName,string tableName,string strCommValue,int blocksize)
 			{
 				this.instanceName=instanceName;
 				this.tableName=tableName;
@@ -172,7 +172,7 @@ namespace PRITATO.Base.DB
 
 				try
 				{
-					biaoShiBuilder.Add(builderKey,new LiuShuiHaoBuiler(instanceName,tableName,strCommValue,blockSize));
+					biaoShiBuilder.Add(builderKey,new LiuShuiHaoBuilder(instanceName,tableName,strCommValue,blockSize));
 				}
 				catch
 				{}
@@ -180,7 +180,7 @@ namespace PRITATO.Base.DB
 			//创建或获得构建器
 			lock(biaoShiBuilder[builderKey])
 			{
-				hangBiaoShi=((LiuShuiHaoBuiler)biaoShiBuilder[builderKey]).GetNewHangBiaoShi(count);
+				hangBiaoShi=((LiuShuiHaoBuilder)biaoShiBuilder[builderKey]).GetNewHangBiaoShi(count);
 			}
 			return hangBiaoShi;
 		}
