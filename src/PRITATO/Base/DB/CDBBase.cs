@@ -369,7 +369,7 @@ namespace PRITATO.Base.DB
 		{
 			try
 			{
-				long testDate = Convert.ToInt32(strValue);
+				int testInt = Convert.ToInt32(strValue);
 				return true;
 			}
 			catch
@@ -387,7 +387,7 @@ namespace PRITATO.Base.DB
 		{
 			try
 			{
-				long testDate = Convert.ToInt64(strValue);
+				long testLong = Convert.ToInt64(strValue);
 				return true;
 			}
 			catch
@@ -405,7 +405,7 @@ namespace PRITATO.Base.DB
 		{
 			try
 			{
-				float testDate = Convert.ToSingle(strValue);
+				float testSng = Convert.ToSingle(strValue);
 				return true;
 			}
 			catch
