@@ -77,7 +77,7 @@ namespace PRITATO.DataAccess
 
 		public DataSet ExecuteDataset(string sql)
 		{
-			return ExecuteDataset(sql, (QueryParameterCollection)null);
+			return ExecuteDataset(sql, null);
 		}
 
 		public DataSet ExecuteDataset(string sql, QueryParameterCollection parms)

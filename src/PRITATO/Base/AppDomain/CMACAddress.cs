@@ -21,8 +21,7 @@ namespace PRITATO.Base.AppDomain
 		{
 			try
 			{
-				string ip=ipAddress;
-				int dest=inet_addr(ip);
+				int dest=inet_addr(ipAddress);
 				int host=inet_addr("");
 				Int64 mac=0;
 				int len=6;

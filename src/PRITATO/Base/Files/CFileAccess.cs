@@ -284,7 +284,6 @@ namespace PRITATO.Base.Files
 
                 Byte[] _return;
                 byte[] bytes = new byte[1024 * 1024];
-                int index = 0;
                 long readlength = 0;
                 long position = 0;
 
@@ -298,7 +297,6 @@ namespace PRITATO.Base.Files
                     readlength = rd.Read(bytes, 0, bytes.Length);
                     Array.Copy(bytes, 0, _return, position, readlength);
                     position += readlength;
-                    index++;
                     if (readlength <= 0)
                         break;
                 }
@@ -311,7 +309,7 @@ namespace PRITATO.Base.Files
             }
             catch (Exception e)
             {
-                ls_return = e.Message.ToString();
+                ls_return = e.Message;
                 abtye_FileData = null;
             }
             return ls_return;
@@ -365,7 +363,6 @@ namespace PRITATO.Base.Files
 
                 Byte[] _return;
                 byte[] bytes = new byte[1024 * 1024];
-                int index = 0;
                 long readlength = 0;
                 long position = 0;
 
@@ -379,7 +376,6 @@ namespace PRITATO.Base.Files
                     readlength = rd.Read(bytes, 0, bytes.Length);
                     Array.Copy(bytes, 0, _return, position, readlength);
                     position += readlength;
-                    index++;
                     if (readlength <= 0)
                         break;
                 }
@@ -392,7 +388,7 @@ namespace PRITATO.Base.Files
             }
             catch (Exception e)
             {
-                ls_return = e.Message.ToString();
+                ls_return = e.Message;
                 as_FileData = "";
             }
             return ls_return;
@@ -412,7 +408,6 @@ namespace PRITATO.Base.Files
 
                 Byte[] _return;
                 byte[] bytes = new byte[1024 * 1024];
-                int index = 0;
                 long readlength = 0;
                 long position = 0;
 
@@ -426,7 +421,6 @@ namespace PRITATO.Base.Files
                     readlength = rd.Read(bytes, 0, bytes.Length);
                     Array.Copy(bytes, 0, _return, position, readlength);
                     position += readlength;
-                    index++;
                     if (readlength <= 0)
                         break;
                 }
@@ -442,7 +436,7 @@ namespace PRITATO.Base.Files
             }
             catch (Exception e)
             {
-                ls_return = e.Message.ToString();
+                ls_return = e.Message;
                 as_FileData = "";
             }
             return ls_return;
@@ -462,7 +456,6 @@ namespace PRITATO.Base.Files
 
                 Byte[] _return;
                 byte[] bytes = new byte[1024 * 1024];
-                int index = 0;
                 long readlength = 0;
                 long position = 0;
 
@@ -476,7 +469,6 @@ namespace PRITATO.Base.Files
                     readlength = rd.Read(bytes, 0, bytes.Length);
                     Array.Copy(bytes, 0, _return, position, readlength);
                     position += readlength;
-                    index++;
                     if (readlength <= 0)
                         break;
                 }
@@ -492,7 +484,7 @@ namespace PRITATO.Base.Files
             }
             catch (Exception e)
             {
-                ls_return = e.Message.ToString();
+                ls_return = e.Message;
                 abytes_FileData = null;
             }
             return ls_return;
